@@ -385,6 +385,11 @@ public class GameManagerScript : MonoBehaviour
 		PlayerLevel = 1;
 		PlayerXP = 0; 
 		LevelUpXp = 500; 
+		PrevLevelUpXp = 0;
+		UpgradeMenuScript.StoneArrowU = UpgradeMenuScript.BoneArrowU = UpgradeMenuScript.IronArrowU = UpgradeMenuScript.ObsidianArrowU = false;
+		UpgradeMenuScript.StoneWallU = UpgradeMenuScript.KeepU = UpgradeMenuScript.GateHouseU = UpgradeMenuScript.TowersU = false;
+		UpgradeMenuScript.ProngedU = UpgradeMenuScript.SharpenedU = UpgradeMenuScript.PoisonU = UpgradeMenuScript.HeavyU = false;
+		UpgradeMenuScript.ReloadU = UpgradeMenuScript.OilU = UpgradeMenuScript.TripleU = UpgradeMenuScript.VolleyU = false;
 		PlayerMaxHealth = 500; 
 		XpInterest = 0; 
 		DamageBonus = 0; 

@@ -935,9 +935,6 @@ public class GameSceneScript : MonoBehaviour
                     CancelB.transform.localScale = new Vector3(1, 1, 1);
                 }
             }
-            // This cancels the current effect as soon as the handler runs, even when the cancel
-            // button was just shown. Changing the order changes when effects end.
-            CancelUpgrade();
         }
     }
 
