@@ -49,6 +49,9 @@ public static class Scenes
         Placeholders(manager);
         UI(game, canvas, "HealthBar", "XpT", "LevelT", "WaveT", "CancelB", "ProngedB", "SharpenedB", "PoisonB", "HeavyB", "ReloadB", "OilB", "TripleB", "VolleyB",
             "ProngedTx", "SharpenedTx", "PoisonTx", "HeavyTx", "ReloadTx", "OilTx", "TripleTx", "VolleyTx");
+        // The countdown labels start hidden the way the script hides them, at near zero scale.
+        foreach (FieldInfo f in typeof(GameSceneScript).GetFields().Where(f => f.Name.EndsWith("Tx")))
+            ((Text)f.GetValue(game)).transform.localScale = new Vector3(0.01f, 0.01f, 1);
         UI(manager, canvas, "PauseMenu", "WaveOverC", "AdCanvas");
         UI(manager, manager.PauseMenu, "PausetX", "GameVolumeS", "QuitTx");
         UI(manager, manager.WaveOverC, "WinLoseT", "WaveT", "CastleT", "VarietyT", "InterestT", "BonusT", "ContinueB", "ContTx");

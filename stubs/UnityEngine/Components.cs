@@ -20,7 +20,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public Color color = Color.white;
         public string sortingLayerName = "Default";
         public int sortingOrder;
@@ -29,8 +28,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1;
-        public string state;
-        public void Play(string stateName) => state = stateName;
+        public void Play(string stateName) { }
     }
 
     public class AudioSource : Behaviour
@@ -38,10 +36,9 @@ namespace UnityEngine
         float level = 1;
         public AudioClip clip;
         public bool loop;
-        public bool isPlaying;
         public float volume { get => level; set => level = Mathf.Clamp01(value); }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { }
+        public void Stop() { }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 
@@ -52,9 +49,8 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
         public Vector2 size = new Vector2(1, 1);
-        public Bounds bounds => new Bounds(transform.position + offset, size);
+        public Bounds bounds => new Bounds(transform.position, size);
     }
 
     public class BoxCollider2D : Collider2D { }
