@@ -31,7 +31,7 @@ public static class Program
             case "call": Call(words[1], words.Skip(2).FirstOrDefault()); Step(); break;
             case "slide": GameObject.Find(words[1]).GetComponent<Slider>().value = Number(words[2]); break;
             case "click": Engine.Click(Number(words[1]), Number(words[2])); break;
-            case "wait": for (float t = 0; t < Number(words[1]) - Frame / 2; t += Frame) Step(); break;
+            case "wait": Engine.Run(Number(words[1]), Frame); break;
             case "show": Show(); break;
             default: Console.WriteLine("commands: call Type.Method [arg], slide Name value, click x y, wait seconds, show"); break;
         }
