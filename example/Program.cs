@@ -19,7 +19,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             try { Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries)); }
-            catch (Exception e) { Console.WriteLine("error: " + e.Message); }
+            catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
         }
     }
 
