@@ -487,7 +487,7 @@ public class Enemy1Script : MonoBehaviour {
 
 					Canvas.GetComponent<GameSceneScript>().CastleDamage += Damage*Time.deltaTime;
 
-					if (!AudioPlaying) {
+					if (!AudioPlaying && !MainCam.GetComponent<GameManagerScript>().Paused) {
 
 						Audio.clip = AttackSFX;
 						Audio.Play();

@@ -476,7 +476,7 @@ public class Enemy2Script : MonoBehaviour {
 					// is at the wall and not reacting to a hit.
 					Canvas.GetComponent<GameSceneScript>().CastleDamage += Damage*Time.deltaTime;
 
-					if (!AudioPlaying) {
+					if (!AudioPlaying && !MainCam.GetComponent<GameManagerScript>().Paused) {
 
 						Audio.clip = AttackSFX;
 						Audio.Play();

@@ -391,7 +391,7 @@ public class Enemy3Script : MonoBehaviour {
 					Canvas.GetComponent<GameSceneScript> ().CastleDamage += Damage * Time.deltaTime;
 
 					//Play Audio
-					if (!AudioPlaying) {
+					if (!AudioPlaying && !MainCam.GetComponent<GameManagerScript> ().Paused) {
 						Audio.clip = AttackSFX;
 						Audio.Play ();
 						Audio.loop = true;

@@ -449,7 +449,7 @@ public class GameManagerScript : MonoBehaviour
 	{
 		if(File.Exists(Application.persistentDataPath + "/PlayerInfo.dat"))
 		{
-			FileStream file = File.Open(Application.persistentDataPath + "/PlayerInfo.dat", FileMode.Open);
+			using FileStream file = File.Open(Application.persistentDataPath + "/PlayerInfo.dat", FileMode.Open);
 			PlayerData data = ReadPlayerData(file);
 			file.Close();
 			TotalXp = data.Xp;

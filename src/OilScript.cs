@@ -33,13 +33,13 @@ public class OilScript : MonoBehaviour {
             OilBurnTimer += Time.deltaTime;
             ColorTimer += Time.deltaTime;
 
-            // Before the first 10 s ColorTimer gives a fade in that is full at 2.5 s; after the
-            // reset to 0 at 10 s it gives a 10 s fade out, cut off at 15 s.
+            // Before the first 10 s ColorTimer gives a fade in from the 2.5 s reveal, full at 5 s;
+            // after the reset to 0 at 10 s it gives a 10 s fade out, cut off at 15 s.
             if(OilBurnTimer > 2.5f) {
                 OilBurn.SetActive(true);
 
                 if(!FirstColor) 
-                    OilBurn.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.clear, Color.white, ColorTimer/2.5f);
+                    OilBurn.GetComponent<SpriteRenderer>().color = Color.Lerp(Color.clear, Color.white, (ColorTimer - 2.5f)/2.5f);
                 else {
                     OilBurn.GetComponent<SpriteRenderer>().color = Color32.Lerp(Color.white, Color.clear, ColorTimer/10f);
                     // Volume falls 0.1 per second, about 0.5 by the 15 s reset, which sets it back

@@ -255,7 +255,7 @@ public class UpgradeMenuScript : MonoBehaviour {
 	
 	public void UpgradeArrow(int i) {
 		// A purchase needs strictly more XP than the cost, so an equal balance is refused and the
-		// XP text turns red. UpgradeCost is whatever the last UpgradeInfo call set.
+		// XP text turns red. UpgradeCost is the chosen upgrade's, set by UpgradeInfo.
 		if (GameManagerScript.TotalXp > UpgradeCost) {
 			Audio.PlayOneShot(UpgradeSFX);
 			GameManagerScript.TotalXp -= UpgradeCost;
@@ -612,6 +612,12 @@ public class UpgradeMenuScript : MonoBehaviour {
 		// used before it is assigned.
 		if (UpgradeUnlocked == false && UpgradeCost > 0) {
 			HolderB.image.sprite = HolderS;
+		}
+
+		// While the info panel is open, passing over another upgrade keeps the chosen one, its
+		// cost and its Buy offer.
+		if (InfoShowing == true && ID != UpgradeClicked) {
+			return;
 		}
 
 		bool ShowStuff = true;
@@ -1088,6 +1094,10 @@ public class UpgradeMenuScript : MonoBehaviour {
 					Audio.clip = CountingXpSFX;
 					Audio.Play ();
 					XpSFXPlaying = true;
+				}
+				// The last step moves only what is left of the round's XP.
+				if (XpTransfer > GameManagerScript.PlayerRoundXp) {
+					XpTransfer = GameManagerScript.PlayerRoundXp;
 				}
 				GameManagerScript.PlayerRoundXp -= XpTransfer;
 				GameManagerScript.PlayerXP += XpTransfer;

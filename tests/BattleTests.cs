@@ -62,16 +62,26 @@ public class BattleTests : GameTest
         NewGame();
         Enemy1Script enemy = Spawn(-5, 0);
         enemy.Speed = 1.25f;
+        var spawner = Script<EnemySpawnerScript>();
+        GameObject root = Object.Instantiate(spawner.EnemyPrefab3, new Vector3(5.6f, 0, 0), Quaternion.identity);
+        var attacker = root.transform.GetChild(0).GetComponent<Enemy3Script>();
+        attacker.MainCam = spawner.MainCam;
+        attacker.Canvas = spawner.Canvas;
+        AudioSource attack = attacker.GetComponent<AudioSource>();
+        Wait(1);
+        Assert.True(attack.isPlaying);
         Manager.PauseGame();
         Assert.True(Manager.PauseMenu.activeSelf);
         float x = enemy.transform.position.x;
         Wait(1);
         Assert.Equal(x, enemy.transform.position.x);
+        Assert.False(attack.isPlaying);
 
         Manager.PauseGame();
         Assert.False(Manager.PauseMenu.activeSelf);
         Wait(1);
         Assert.True(enemy.transform.position.x > x);
+        Assert.True(attack.isPlaying);
 
         Manager.GameVolumeS.value = 0.3f;
         Manager.ChangeVolume();

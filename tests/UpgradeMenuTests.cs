@@ -120,6 +120,15 @@ public class UpgradeMenuTests : GameTest
         Assert.False(Upgrades.InfoCanvas.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("StoneArrowU"));
 
+        GameManagerScript.TotalXp = 8000;
+        Upgrades.UpgradeInfo(5);
+        Upgrades.Click(5);
+        Upgrades.UpgradeInfo(6);
+        Upgrades.UpgradeInfo(0);
+        Upgrades.BuyUpgrade();
+        Assert.True(UpgradeMenuScript.StoneWallU);
+        Assert.Equal(4500, GameManagerScript.TotalXp);
+
         Upgrades.Click(2);
         Upgrades.Cancel();
         Assert.False(Upgrades.InfoCanvas.activeSelf);

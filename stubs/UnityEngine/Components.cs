@@ -37,8 +37,9 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume { get => level; set => level = Mathf.Clamp01(value); }
-        public void Play() { }
-        public void Stop() { }
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
         public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
     }
 
