@@ -1039,7 +1039,7 @@ public class UpgradeMenuScript : MonoBehaviour {
 
 		// The per-frame transfer is sized so the remaining gap fills in about 500 frames: 800
 		// remaining gives ceil(1.6) = 2 XP per frame. It is only recomputed here, so the rate
-		// stays fixed for a whole level.
+		// stays fixed for a whole level; Update cuts only a round's last step to what is left.
 		XpTransfer = Mathf.CeilToInt (XpSlider.value / 500);
 
 	}
