@@ -137,7 +137,7 @@ public class Enemy1Script : MonoBehaviour {
 		}
 
 
-		GameObject HitXpUI = (GameObject)Instantiate(HitXpPrefab);
+		GameObject HitXpUI = Instantiate(HitXpPrefab);
 		HitXpUI.transform.SetParent(Canvas.transform);
 
 		HitXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
@@ -150,7 +150,7 @@ public class Enemy1Script : MonoBehaviour {
 
 		Health -= ArrowDamage;
 
-		ParticleSystem Blood = (ParticleSystem)Instantiate(BloodFX, HitPos, BloodFX.transform.rotation);
+		ParticleSystem Blood = Instantiate(BloodFX, HitPos, BloodFX.transform.rotation);
 		Blood.transform.parent = transform;
 
 	}
@@ -315,7 +315,7 @@ public class Enemy1Script : MonoBehaviour {
 		// also ends all further Update work.
 		if (DeathTimer > 0.75F && !XpAnim) {
 
-			GameObject KillXpUI = (GameObject)Instantiate(KillXpPrefab);
+			GameObject KillXpUI = Instantiate(KillXpPrefab);
 			KillXpUI.transform.SetParent(Canvas.gameObject.transform);
 
 			KillXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
@@ -362,7 +362,7 @@ public class Enemy1Script : MonoBehaviour {
 
 				}
 
-				ParticleSystem Bleed = (ParticleSystem)Instantiate(BleedingFX, HitPos, BleedingFX.transform.rotation);
+				ParticleSystem Bleed = Instantiate(BleedingFX, HitPos, BleedingFX.transform.rotation);
 				Bleed.name = "Bleeding";
 				Bleed.transform.parent = transform;
 
@@ -376,7 +376,7 @@ public class Enemy1Script : MonoBehaviour {
 
 			if (!PoisonCheck) {
 
-				ParticleSystem Bleed = (ParticleSystem)Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
+				ParticleSystem Bleed = Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
 				Bleed.name = "Poison";
 				Bleed.transform.parent = transform;
 

@@ -136,7 +136,7 @@ public class Enemy2Script : MonoBehaviour {
 		}
 
 
-		GameObject HitXpUI = (GameObject)Instantiate(HitXpPrefab);
+		GameObject HitXpUI = Instantiate(HitXpPrefab);
 		HitXpUI.transform.SetParent(Canvas.transform);
 
 		HitXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
@@ -148,7 +148,7 @@ public class Enemy2Script : MonoBehaviour {
 
 		Health -= ArrowDamage;
 
-		ParticleSystem Blood = (ParticleSystem)Instantiate(BloodFX, HitPos, BloodFX.transform.rotation);
+		ParticleSystem Blood = Instantiate(BloodFX, HitPos, BloodFX.transform.rotation);
 		Blood.transform.parent = transform;
 
 	}
@@ -310,7 +310,7 @@ public class Enemy2Script : MonoBehaviour {
 		// Kill XP is paid once, 0.75 s into death. Setting XpAnim then stops Update.
 		if (DeathTimer > 0.75F && !XpAnim) {
 
-			GameObject KillXpUI = (GameObject)Instantiate(KillXpPrefab);
+			GameObject KillXpUI = Instantiate(KillXpPrefab);
 			KillXpUI.transform.SetParent(Canvas.gameObject.transform);
 
 			KillXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
@@ -355,7 +355,7 @@ public class Enemy2Script : MonoBehaviour {
 
 				}
 
-				ParticleSystem Bleed = (ParticleSystem)Instantiate(BleedingFX, HitPos, BleedingFX.transform.rotation);
+				ParticleSystem Bleed = Instantiate(BleedingFX, HitPos, BleedingFX.transform.rotation);
 				Bleed.name = "Bleeding";
 				Bleed.transform.parent = transform;
 
@@ -369,7 +369,7 @@ public class Enemy2Script : MonoBehaviour {
 
 			if (!PoisonCheck) {
 
-				ParticleSystem Bleed = (ParticleSystem)Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
+				ParticleSystem Bleed = Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
 				Bleed.name = "Poison";
 				Bleed.transform.parent = transform;
 

@@ -111,7 +111,7 @@ public class Enemy3Script : MonoBehaviour {
 
 		//Blood FX
 		ParticleSystem ParticleEffect;
-		ParticleEffect = (ParticleSystem)Instantiate (BloodFX, HitPos, BloodFX.transform.rotation);
+		ParticleEffect = Instantiate (BloodFX, HitPos, BloodFX.transform.rotation);
 		ParticleEffect.transform.parent = transform;
 	}
 
@@ -287,7 +287,7 @@ public class Enemy3Script : MonoBehaviour {
 					anim.speed = 0.5f;
 				}
 				ParticleSystem ParticleEffect2;
-				ParticleEffect2 = (ParticleSystem)Instantiate (BleedingFX, HitPos, BleedingFX.transform.rotation);
+				ParticleEffect2 = Instantiate (BleedingFX, HitPos, BleedingFX.transform.rotation);
 				ParticleEffect2.name = "Bleeding";
 				ParticleEffect2.transform.parent = transform;
 				BloodCheck = true;
@@ -300,7 +300,7 @@ public class Enemy3Script : MonoBehaviour {
 
 			if (!PoisonCheck) {
 				ParticleSystem ParticleEffect3;
-				ParticleEffect3 = (ParticleSystem)Instantiate (PoisonFX, transform.position, PoisonFX.transform.rotation);
+				ParticleEffect3 = Instantiate (PoisonFX, transform.position, PoisonFX.transform.rotation);
 				ParticleEffect3.name = "Poison";
 				ParticleEffect3.transform.parent = transform;
 				PoisonCheck = true;
