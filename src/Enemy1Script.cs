@@ -376,9 +376,9 @@ public class Enemy1Script : MonoBehaviour {
 
 			if (!PoisonCheck) {
 
-				ParticleSystem Bleed = Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
-				Bleed.name = "Poison";
-				Bleed.transform.parent = transform;
+				ParticleSystem Poison = Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
+				Poison.name = "Poison";
+				Poison.transform.parent = transform;
 
 				PoisonCheck = true;
 

@@ -369,9 +369,9 @@ public class Enemy2Script : MonoBehaviour {
 
 			if (!PoisonCheck) {
 
-				ParticleSystem Bleed = Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
-				Bleed.name = "Poison";
-				Bleed.transform.parent = transform;
+				ParticleSystem Poison = Instantiate(PoisonFX, transform.position, PoisonFX.transform.rotation);
+				Poison.name = "Poison";
+				Poison.transform.parent = transform;
 
 				PoisonCheck = true;
 

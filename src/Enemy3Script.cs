@@ -97,11 +97,11 @@ public class Enemy3Script : MonoBehaviour {
 		}
 
 		//Create XP Prefab
-		GameObject tempPrefab = Instantiate (HitXpPrefab);
-		tempPrefab.transform.SetParent (Canvas.transform);
-		tempPrefab.transform.position = Camera.main.WorldToScreenPoint (this.transform.position);
-		tempPrefab.GetComponent<Text> ().text = "-"+(int)ArrowDamage;
-		tempPrefab.GetComponent<Text> ().fontSize = 30;
+		GameObject HitXpUI = Instantiate (HitXpPrefab);
+		HitXpUI.transform.SetParent (Canvas.transform);
+		HitXpUI.transform.position = Camera.main.WorldToScreenPoint (this.transform.position);
+		HitXpUI.GetComponent<Text> ().text = "-"+(int)ArrowDamage;
+		HitXpUI.GetComponent<Text> ().fontSize = 30;
 
 		//Add Xp
 		GameManagerScript.TotalXp += HitXp;
@@ -110,9 +110,8 @@ public class Enemy3Script : MonoBehaviour {
 		Health -= ArrowDamage;
 
 		//Blood FX
-		ParticleSystem ParticleEffect;
-		ParticleEffect = Instantiate (BloodFX, HitPos, BloodFX.transform.rotation);
-		ParticleEffect.transform.parent = transform;
+		ParticleSystem Blood = Instantiate (BloodFX, HitPos, BloodFX.transform.rotation);
+		Blood.transform.parent = transform;
 	}
 
 	//Spread Poison
@@ -245,11 +244,11 @@ public class Enemy3Script : MonoBehaviour {
 		if (DeathTimer > 0.75f && !XpAnim) {
 
 			//Create KillXP Prefab
-			GameObject tempKillPrefab = Instantiate (KillXpPrefab);
-			tempKillPrefab.transform.SetParent (Canvas.gameObject.transform);
-			tempKillPrefab.transform.position = Camera.main.WorldToScreenPoint (this.transform.position);
-			tempKillPrefab.GetComponent<Text> ().text = "+" + KillXp+"XP";
-			tempKillPrefab.GetComponent<Text> ().fontSize = 35;
+			GameObject KillXpUI = Instantiate (KillXpPrefab);
+			KillXpUI.transform.SetParent (Canvas.gameObject.transform);
+			KillXpUI.transform.position = Camera.main.WorldToScreenPoint (this.transform.position);
+			KillXpUI.GetComponent<Text> ().text = "+" + KillXp+"XP";
+			KillXpUI.GetComponent<Text> ().fontSize = 35;
 
 			//Add XP
 			GameManagerScript.TotalXp += KillXp;
@@ -286,10 +285,9 @@ public class Enemy3Script : MonoBehaviour {
 					Speed *= 0.5f;
 					anim.speed = 0.5f;
 				}
-				ParticleSystem ParticleEffect2;
-				ParticleEffect2 = Instantiate (BleedingFX, HitPos, BleedingFX.transform.rotation);
-				ParticleEffect2.name = "Bleeding";
-				ParticleEffect2.transform.parent = transform;
+				ParticleSystem Bleed = Instantiate (BleedingFX, HitPos, BleedingFX.transform.rotation);
+				Bleed.name = "Bleeding";
+				Bleed.transform.parent = transform;
 				BloodCheck = true;
 			}
 		}
@@ -299,10 +297,9 @@ public class Enemy3Script : MonoBehaviour {
 			Health -= Time.deltaTime * 2;
 
 			if (!PoisonCheck) {
-				ParticleSystem ParticleEffect3;
-				ParticleEffect3 = Instantiate (PoisonFX, transform.position, PoisonFX.transform.rotation);
-				ParticleEffect3.name = "Poison";
-				ParticleEffect3.transform.parent = transform;
+				ParticleSystem Poison = Instantiate (PoisonFX, transform.position, PoisonFX.transform.rotation);
+				Poison.name = "Poison";
+				Poison.transform.parent = transform;
 				PoisonCheck = true;
 			}
 		}
