@@ -165,7 +165,7 @@ public class Enemy1Script : MonoBehaviour {
 
 			if (UpgradeMenuScript.ObsidianArrowU) {
 
-				Vector2 PP = new Vector2 (transform.position.x, transform.position.y);
+				Vector2 EnemyPos = new Vector2 (transform.position.x, transform.position.y);
 
 				GOs = GameObject.FindGameObjectsWithTag ("Enemy");
 
@@ -179,9 +179,9 @@ public class Enemy1Script : MonoBehaviour {
 
 							if (!Enemy.GetComponent<Enemy1Script>().Poisoned) {
 
-								Vector2 EP = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
+								Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
-								if (Vector2.Distance(PP, EP) < 2.5F) {
+								if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5F) {
 
 									Enemy.GetComponent<Enemy1Script>().PoisonAmount += Time.deltaTime;
 
@@ -193,9 +193,9 @@ public class Enemy1Script : MonoBehaviour {
 
 							if (!Enemy.GetComponent<Enemy2Script>().Poisoned) {
 
-								Vector2 EP = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
+								Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
-								if (Vector2.Distance(PP, EP) < 2.5F) {
+								if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5F) {
 
 									Enemy.GetComponent<Enemy2Script>().PoisonAmount += Time.deltaTime;
 
@@ -207,9 +207,9 @@ public class Enemy1Script : MonoBehaviour {
 
 							if (!Enemy.GetComponent<Enemy3Script>().Poisoned) {
 
-								Vector2 EP = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
+								Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
-								if (Vector2.Distance(PP, EP) < 2.5F) {
+								if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5F) {
 
 									Enemy.GetComponent<Enemy3Script>().PoisonAmount += Time.deltaTime;
 

@@ -163,7 +163,7 @@ public class Enemy2Script : MonoBehaviour {
 
 			if (UpgradeMenuScript.ObsidianArrowU) {
 
-				Vector2 PP = new Vector2 (transform.position.x, transform.position.y);
+				Vector2 EnemyPos = new Vector2 (transform.position.x, transform.position.y);
 
 				GOs = GameObject.FindGameObjectsWithTag ("Enemy");
 
@@ -175,9 +175,9 @@ public class Enemy2Script : MonoBehaviour {
 
 							if (!Enemy.GetComponent<Enemy1Script>().Poisoned) {
 
-								Vector2 EP = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
+								Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
-								if (Vector2.Distance(PP, EP) < 2.5F) {
+								if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5F) {
 
 									Enemy.GetComponent<Enemy1Script>().PoisonAmount += Time.deltaTime;
 
@@ -189,9 +189,9 @@ public class Enemy2Script : MonoBehaviour {
 
 							if (!Enemy.GetComponent<Enemy2Script>().Poisoned) {
 
-								Vector2 EP = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
+								Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
-								if (Vector2.Distance(PP, EP) < 2.5F) {
+								if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5F) {
 
 									Enemy.GetComponent<Enemy2Script>().PoisonAmount += Time.deltaTime;
 
@@ -203,9 +203,9 @@ public class Enemy2Script : MonoBehaviour {
 
 							if (!Enemy.GetComponent<Enemy3Script>().Poisoned) {
 
-								Vector2 EP = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
+								Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
-								if (Vector2.Distance(PP, EP) < 2.5F) {
+								if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5F) {
 
 									Enemy.GetComponent<Enemy3Script>().PoisonAmount += Time.deltaTime;
 

@@ -126,45 +126,45 @@ public class Enemy3Script : MonoBehaviour {
 
 			//Get All Enemies
 			GOs = GameObject.FindGameObjectsWithTag ("Enemy");
-			foreach (GameObject Enemies in GOs) {
+			foreach (GameObject Enemy in GOs) {
 
 				//Skip Current Enemy
-				if (transform.root.gameObject.name != Enemies.transform.root.gameObject.name) {
+				if (transform.root.gameObject.name != Enemy.transform.root.gameObject.name) {
 
 					//If Enemies are Close and not Poisoned
-					if (Enemies.GetComponent<Enemy1Script>()) {
-						if (!Enemies.GetComponent<Enemy1Script>().Poisoned){
+					if (Enemy.GetComponent<Enemy1Script>()) {
+						if (!Enemy.GetComponent<Enemy1Script>().Poisoned){
 
 							//Enemy Positions
-							Vector2 NearbyEnemyPos = new Vector2 (Enemies.transform.position.x, Enemies.transform.position.y);
+							Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
 							//Increase Poison if close
 							if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5f) {
 								// Per frame adds elapsed seconds, so a neighbour within 2.5 units
 								// becomes poisoned after more than 4 seconds of contact.
-								Enemies.GetComponent<Enemy1Script>().PoisonAmount += Time.deltaTime;
+								Enemy.GetComponent<Enemy1Script>().PoisonAmount += Time.deltaTime;
 							}
 						}
-					} else if (Enemies.GetComponent<Enemy2Script>()) {
-						if (!Enemies.GetComponent<Enemy2Script>().Poisoned){
+					} else if (Enemy.GetComponent<Enemy2Script>()) {
+						if (!Enemy.GetComponent<Enemy2Script>().Poisoned){
 
 							//Enemy Positions
-							Vector2 NearbyEnemyPos = new Vector2 (Enemies.transform.position.x, Enemies.transform.position.y);
+							Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
 							//Increase Poison if close
 							if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5f) {
-								Enemies.GetComponent<Enemy2Script>().PoisonAmount += Time.deltaTime;
+								Enemy.GetComponent<Enemy2Script>().PoisonAmount += Time.deltaTime;
 							}
 						}
-					} else if (Enemies.GetComponent<Enemy3Script>()) {
-						if (!Enemies.GetComponent<Enemy3Script>().Poisoned){
+					} else if (Enemy.GetComponent<Enemy3Script>()) {
+						if (!Enemy.GetComponent<Enemy3Script>().Poisoned){
 
 							//Enemy Positions
-							Vector2 NearbyEnemyPos = new Vector2 (Enemies.transform.position.x, Enemies.transform.position.y);
+							Vector2 NearbyEnemyPos = new Vector2 (Enemy.transform.position.x, Enemy.transform.position.y);
 
 							//Increase Poison if close
 							if (Vector2.Distance(EnemyPos, NearbyEnemyPos) < 2.5f) {
-								Enemies.GetComponent<Enemy3Script>().PoisonAmount += Time.deltaTime;
+								Enemy.GetComponent<Enemy3Script>().PoisonAmount += Time.deltaTime;
 							}
 						}
 					}
