@@ -742,9 +742,7 @@ public class GameManagerScript : MonoBehaviour
 	/// </summary>
 	public bool CheckLoadGame2()
 	{
-		int X = 0;
-		X = PlayerPrefs.GetInt("Wave");
-		if(X > 0)
+		if(PlayerPrefs.GetInt("Wave") > 0)
 		{
 			return true;
 		}
