@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 7: the Reload, Triple, Oil and Volley abilities (Reload and Triple shoot in BallistaTests).</summary>
+/// <summary>The Reload, Triple, Oil and Volley abilities (Reload and Triple shoot in BallistaTests).</summary>
 public class AbilityTests : GameTest
 {
     [Fact]

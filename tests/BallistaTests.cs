@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5 and 6: the ballista, its arrows and the special arrows.</summary>
+/// <summary>The ballista, its arrows and the special arrows.</summary>
 public class BallistaTests : GameTest
 {
     [Fact]
@@ -127,5 +127,24 @@ public class BallistaTests : GameTest
         Assert.True(Battle.ProngedB.interactable);
         Battle.ButtonPressed(1);
         Assert.True(Battle.ProngedA);
+    }
+
+    [Fact]
+    public void HoveringAnActiveEffectsButtonShowsTheCancelButtonAndTheEffectRunsUntilItIsClicked()
+    {
+        NewGame("ProngedU");
+        Battle.ButtonPressed(1);
+        Battle.OnButton(1);
+        Assert.True(Battle.CancelB.interactable);
+        Assert.Equal(1, Battle.CancelB.transform.localScale.x);
+        Assert.True(Battle.ProngedA);
+        Battle.OnButton(0);
+        Assert.True(Battle.ProngedA);
+        Assert.False(Battle.CancelB.interactable);
+
+        Battle.OnButton(1);
+        Battle.CancelUpgrade();
+        Assert.False(Battle.ProngedA);
+        Assert.False(Battle.CancelB.interactable);
     }
 }

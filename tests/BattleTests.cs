@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 4, 8 and 9: the battle's waves, pause and round end.</summary>
+/// <summary>The battle's waves, pause and round end.</summary>
 public class BattleTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 to 3: the main menu.</summary>
+/// <summary>The main menu.</summary>
 public class MenuTests : GameTest
 {
     [Fact]
@@ -74,5 +74,29 @@ public class MenuTests : GameTest
         float x = enemy.transform.position.x;
         Wait(1);
         Assert.True(enemy.transform.position.x > x);
+    }
+
+    [Fact]
+    public void ANewGameAfterALoadedGameStartsWithNoUpgradesAndTheFirstLevelSpan()
+    {
+        GameManagerScript.Wave = 5;
+        GameManagerScript.LevelUpXp = 2645;
+        GameManagerScript.PrevLevelUpXp = 1150;
+        UpgradeMenuScript.StoneWallU = UpgradeMenuScript.OilU = UpgradeMenuScript.ObsidianArrowU = true;
+        Manager.SaveGame2();
+        Manager.LoadGame2();
+        Loaded();
+        Assert.Equal(1000, Battle.HealthBar.maxValue);
+        Manager.PauseGame();
+        Manager.PauseM(4);
+        Loaded();
+
+        NewGame();
+        Assert.Equal(500, Battle.HealthBar.maxValue);
+        Assert.NotNull(GameObject.Find("WoodenWall"));
+        Assert.False(UpgradeMenuScript.OilU || UpgradeMenuScript.ObsidianArrowU);
+        Manager.OkPressed();
+        Loaded();
+        Assert.Equal("0/500", Upgrades.LevelXpTx.text);
     }
 }

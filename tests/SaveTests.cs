@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12: the PlayerPrefs save and the binary save.</summary>
+/// <summary>The PlayerPrefs save and the binary save.</summary>
 public class SaveTests : GameTest
 {
     static readonly string[] Values = { "TotalXp", "Wave", "PlayerLevel", "PlayerXP", "LevelUpXp", "PrevLevelUpXp", "XpInterest", "ReloadBonus",

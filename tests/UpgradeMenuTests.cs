@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>Jobs 10, 11 and 13: the ad step and the upgrade menu.</summary>
+/// <summary>The ad step and the upgrade menu.</summary>
 public class UpgradeMenuTests : GameTest
 {
     /// <summary>A new game's round ends with the given XP to count and bonus to bank, then Ok.</summary>
