@@ -142,8 +142,8 @@ public class Enemy1Script : MonoBehaviour {
 
 		HitXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
 		// The cast to int truncates the shown number, so 12.9 damage is displayed as "-12".
-		HitXpUI.GetComponent<UnityEngine.UI.Text>().text = "-" + (int)ArrowDamage;
-		HitXpUI.GetComponent<UnityEngine.UI.Text>().fontSize = 30;
+		HitXpUI.GetComponent<Text>().text = "-" + (int)ArrowDamage;
+		HitXpUI.GetComponent<Text>().fontSize = 30;
 
 		GameManagerScript.TotalXp += HitXp;
 		GameManagerScript.PlayerRoundXp += HitXp*3;
@@ -319,8 +319,8 @@ public class Enemy1Script : MonoBehaviour {
 			KillXpUI.transform.SetParent(Canvas.gameObject.transform);
 
 			KillXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
-			KillXpUI.GetComponent<UnityEngine.UI.Text>().text = "+" + KillXp + "XP";
-			KillXpUI.GetComponent<UnityEngine.UI.Text>().fontSize = 35;
+			KillXpUI.GetComponent<Text>().text = "+" + KillXp + "XP";
+			KillXpUI.GetComponent<Text>().fontSize = 35;
 
 			GameManagerScript.TotalXp += KillXp;
 			GameManagerScript.PlayerRoundXp += KillXp*3;

@@ -140,8 +140,8 @@ public class Enemy2Script : MonoBehaviour {
 		HitXpUI.transform.SetParent(Canvas.transform);
 
 		HitXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
-		HitXpUI.GetComponent<UnityEngine.UI.Text>().text = "-" + (int)ArrowDamage;
-		HitXpUI.GetComponent<UnityEngine.UI.Text>().fontSize = 30;
+		HitXpUI.GetComponent<Text>().text = "-" + (int)ArrowDamage;
+		HitXpUI.GetComponent<Text>().fontSize = 30;
 
 		GameManagerScript.TotalXp += HitXp;
 		GameManagerScript.PlayerRoundXp += HitXp*3;
@@ -314,8 +314,8 @@ public class Enemy2Script : MonoBehaviour {
 			KillXpUI.transform.SetParent(Canvas.gameObject.transform);
 
 			KillXpUI.transform.position = Camera.main.WorldToScreenPoint(transform.position);
-			KillXpUI.GetComponent<UnityEngine.UI.Text>().text = "+" + KillXp + "XP";
-			KillXpUI.GetComponent<UnityEngine.UI.Text>().fontSize = 35;
+			KillXpUI.GetComponent<Text>().text = "+" + KillXp + "XP";
+			KillXpUI.GetComponent<Text>().fontSize = 35;
 
 			GameManagerScript.TotalXp += KillXp;
 			GameManagerScript.PlayerRoundXp += KillXp*3;
