@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,6 +20,10 @@ public abstract class GameTest
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "castle-defence-tests", Guid.NewGuid().ToString());
         UnityEngine.Random.InitState(7);
+        // Statics outlive a test: each test starts from a new program's.
+        foreach (Type type in typeof(GameManagerScript).Assembly.GetTypes())
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
         Scenes.Register();
         Engine.Load("MainMenu");
         Engine.Step(Frame);

@@ -79,8 +79,6 @@ public class MenuTests : GameTest
     [Fact]
     public void ANewGameAfterALoadedGameStartsWithNoUpgradesAndTheFirstLevelSpan()
     {
-        // The game's statics outlive a test, as they outlive a level: start from a new game's.
-        Manager.NewGame();
         GameManagerScript.Wave = 5;
         GameManagerScript.LevelUpXp = 2645;
         GameManagerScript.PrevLevelUpXp = 1150;
